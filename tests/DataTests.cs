@@ -38,7 +38,7 @@ namespace 天梯图软件.Tests
             };
         }
 
-        private static void AssertSame(myData expected, myData actual)
+        private static void AssertSame(object expected, object actual)
         {
             Assert.Equal(new JavaScriptSerializer().Serialize(expected), new JavaScriptSerializer().Serialize(actual));
         }
@@ -87,10 +87,10 @@ namespace 天梯图软件.Tests
             List<cpu> original = new List<cpu> { new cpu { id = 1, name = "i5", mark = 12000, TDP = 65.5m, contrast = 1.5m, eye = true } };
 
             List<cpu> copy = WebApiHelp.CopyT(original);
+            AssertSame(original, copy);
             copy[0].name = "i7";
 
             Assert.Equal("i5", original[0].name);
-            Assert.Equal(new object[] { 1, 12000, 65.5m, 1.5m, true }, new object[] { copy[0].id, copy[0].mark, copy[0].TDP, copy[0].contrast, copy[0].eye });
         }
 
         [Fact]
