@@ -56,6 +56,7 @@ namespace 天梯图软件.Tests
         {
             string file = Path.GetTempFileName();
 
+            Assert.False(DataFormatter.DataToFile(file, new DataTests()));
             Assert.True(DataFormatter.DataToFile(file, Sample()));
             AssertSame(Sample(), DataFormatter.FileToData<myData>(file));
         }
@@ -70,7 +71,9 @@ namespace 天梯图软件.Tests
         public void FileToDataGivesNullForAMissingFileOrARefusedType()
         {
             Assert.Null(DataFormatter.FileToData<myData>(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dat")));
-            Assert.Null(DataFormatter.FileToData<Hashtable>(Write(new Hashtable { { 1, "a" } }, null)));
+            string refused = Write(new Hashtable { { 1, "a" } }, null);
+            Assert.Null(DataFormatter.FileToData<Hashtable>(refused));
+            Assert.True(DataFormatter.DataToFile(refused, Sample()));
         }
 
         [Fact]

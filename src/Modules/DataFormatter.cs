@@ -18,9 +18,8 @@ namespace 天梯图软件.Modules
             try
             {
                 IFormatter formatter = new BinaryFormatter();
-                Stream stream = new FileStream(FilePath, FileMode.Create, FileAccess.Write, FileShare.None);
-                formatter.Serialize(stream, data);
-                stream.Close();
+                using (Stream stream = new FileStream(FilePath, FileMode.Create, FileAccess.Write, FileShare.None))
+                    formatter.Serialize(stream, data);
             }
             catch (Exception)
             {
@@ -43,9 +42,8 @@ namespace 天梯图软件.Modules
             {
                 IFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new USerializationBinder();  //修改binder以读取不同命名空间下的类（主要是以前的文件）
-                Stream stream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                t = (T)formatter.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    t = (T)formatter.Deserialize(stream);
             }
             catch (Exception)
             {
