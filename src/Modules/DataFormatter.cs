@@ -84,23 +84,23 @@ namespace 天梯图软件.Modules
             {
                 MemoryStream ms = new MemoryStream(data);
                 GZipStream Zip = new GZipStream(ms, CompressionMode.Decompress, true);
-                MemoryStream msreader = new MemoryStream();
+                MemoryStream output = new MemoryStream();
                 // Reads in 4096-byte chunks until Read returns 0 at end of stream.
                 byte[] buffer = new byte[0x1000];
                 while (true)
                 {
-                    int reader = Zip.Read(buffer, 0, buffer.Length);
-                    if (reader <= 0)
+                    int count = Zip.Read(buffer, 0, buffer.Length);
+                    if (count <= 0)
                     {
                         break;
                     }
-                    msreader.Write(buffer, 0, reader);
+                    output.Write(buffer, 0, count);
                 }
                 Zip.Close();
                 ms.Close();
-                msreader.Position = 0;
-                buffer = msreader.ToArray();
-                msreader.Close();
+                output.Position = 0;
+                buffer = output.ToArray();
+                output.Close();
                 return buffer;
             }
             catch (Exception ex)
