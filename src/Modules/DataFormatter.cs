@@ -115,20 +115,16 @@ namespace 天梯图软件.Modules
         /// </summary>
         static public string CompressString(string str)
         {
-            string compressString = "";
             byte[] data = System.Text.Encoding.GetEncoding("UTF-8").GetBytes(str);
             byte[] compressData = Compress(data);
-            compressString = Convert.ToBase64String(compressData);
-            return compressString;
+            return Convert.ToBase64String(compressData);
         }
         static public string DecompressString(string str)
         {
-            string compressString = "";
             // Invalid Base64 throws FormatException here, before Decompress is reached.
             byte[] compressData = Convert.FromBase64String(str);
             byte[] data = Decompress(compressData);
-            compressString = System.Text.Encoding.GetEncoding("UTF-8").GetString(data);
-            return compressString;
+            return System.Text.Encoding.GetEncoding("UTF-8").GetString(data);
         }
 
 
